@@ -94,6 +94,9 @@ public class Spawner : MonoBehaviour
     [SerializeField]
     public float robotSpawnDelay = 5 ;
 
+    public float delayForGameTwoLights = 6.5f;
+    public float delayForGameTwoRobots = 5.0f;
+
     [SerializeField]
     private int spawnInterval;
 
@@ -158,6 +161,36 @@ public class Spawner : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // The next wave starts once the last one is complete and its robots have left the line.
+        if (waveCompleted && activeRobots.Count == 0)
+        {
+            ResetValues();
+        }
+    }
+
+    public void CallCrSpawnRobots()
+    {
+        StartCoroutine(SpawnRobots());
+    }
+
+    public void CallCrSpawnRobotsGame2()
+    {
+        StartCoroutine(SpawnRobotsGame2());
+    }
+
+    public void ClearRobotLine()
+    {
+        foreach (var robot in activeRobots)
+        {
+            Destroy(robot.gameObject);
+        }
+        activeRobots.Clear();
+    }
+
+    public void ResetValues()
+    {
+        count = 0;
+        waveCompleted = false;
     }
 
     IEnumerator SpawnRobotsTest()
@@ -218,8 +251,8 @@ public class Spawner : MonoBehaviour
                 WaveCount = 11;
             }
             robotCount = robotWaves[WaveCount].robotsPerWave;
-            // This stops when waveCompleted is set. Nothing here clears waveCompleted or count, so
-            // another wave only starts after they are reset elsewhere.
+            // This stops when waveCompleted is set. Update clears waveCompleted and count once the
+            // wave's robots have left the line, and the next wave starts.
             while (count <= robotCount && !GameController.instance.gameEnded && !waveCompleted)
             {
                 print("robotCount " + count);
@@ -260,16 +293,16 @@ public class Spawner : MonoBehaviour
             {
                 print("robotCount " + count);
                 var clone = Instantiate(GetRandomShape(), this.transform.position, Quaternion.identity);
-                // The robot count comes from robotWavesGame2, but the delay is read from
-                // robotWaves. This loop does not reduce the delay.
-                clone.GetComponent<RobotController>().moveDelay = robotWaves[WaveCount].WaveDelay;
+                // The robot count comes from robotWavesGame2, the delay is delayForGameTwoRobots.
+                // This loop does not reduce the delay.
+                clone.GetComponent<RobotController>().moveDelay = delayForGameTwoRobots;
                 activeRobots.Add(clone.GetComponent<RobotController>());
                 foreach (var robot in activeRobots)
                 {
-                    robot.moveDelay = robotWaves[WaveCount].WaveDelay;
+                    robot.moveDelay = delayForGameTwoRobots;
                 }
                 count++;
-                yield return new WaitForSeconds(robotWaves[WaveCount].WaveDelay);
+                yield return new WaitForSeconds(delayForGameTwoRobots);
 
                 {
                     if (count == robotCount)

@@ -17,7 +17,7 @@ public class UIManager : MonoBehaviour
     public bool canSmoke;
     public Image screenFader;
     public Animator anim;
-    public RobotPianola robotPianola;
+    public Spawner robotPianola;
     public Pianola pianola;
     private bool gameIsPaused;
     public PlayerController playerController;
@@ -128,11 +128,11 @@ public class UIManager : MonoBehaviour
         // uses the values already set up.
         if (GameController.instance.gameEnded)
         {
-            robotPianola.CallCrSpawnRobots();
             gameTypeTxt.text = "G1";
             GameController.instance.gameIsRunning = true;
             GameController.instance.CallCheckForGameEndCR();
             GameController.instance.gameEnded = false;
+            robotPianola.CallCrSpawnRobots();
             gameOverTxt.gameObject.SetActive(false);
             if(newHighscoreTxt.gameObject.activeInHierarchy)
             {
