@@ -54,7 +54,7 @@ string Screen()
         "lives " + scene.game.lives,
         "marks " + string.Join(" ", ui.failedRobotX.Select(mark => mark.text == "" ? "_" : mark.text)),
         "checker " + (ui.lightsArray[0].gameObject.activeSelf ? "busy" : "free"),
-        "line " + string.Join(" ", scene.spawner.activeRobots.Select(robot => robot.GetComponent<PosController>().currentActiveRobot)),
+        "line " + string.Join(" ", scene.Line),
         "lights " + string.Join(" ", Enumerable.Range(0, scene.pianola.lights.Length).Where(i => scene.pianola.lights[i].activeSelf)),
     };
     if (ui.gameOverTxt.gameObject.activeSelf)

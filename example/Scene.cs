@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -82,6 +83,9 @@ public class Scene
 
     // The robot at the station: the first on the line.
     public Collider2D FirstRobot => spawner.activeRobots.Count == 0 ? null : spawner.activeRobots[0].GetComponent<Collider2D>();
+
+    // The forms of the robots on the line, the station's first.
+    public int[] Line => spawner.activeRobots.Select(robot => robot.GetComponent<PosController>().currentActiveRobot).ToArray();
 
     public bool Fit(RobotPiece part)
     {

@@ -23,8 +23,6 @@ public class GameTests : IDisposable
         Scene.Set(scene.spawner, "valueForNormalPieces", normal);
     }
 
-    int[] Line => scene.spawner.activeRobots.Select(robot => robot.GetComponent<PosController>().currentActiveRobot).ToArray();
-
     int LitLight => Array.FindIndex(scene.pianola.lights, light => light.activeSelf);
 
     void EndGameByWrongFits()
@@ -47,11 +45,11 @@ public class GameTests : IDisposable
         Assert.False(scene.game.isPaused);
 
         Engine.Step(3.9f);
-        Assert.Empty(Line);
+        Assert.Empty(scene.Line);
         Engine.Step(0.1f);
         Assert.Equal(2.34f, scene.spawner.activeRobots.Single().moveDelay, 3);
         Engine.Step(2.4f);
-        Assert.Equal(2, Line.Length);
+        Assert.Equal(2, scene.Line.Length);
         Assert.All(scene.spawner.activeRobots, robot => Assert.Equal(2.3f, robot.moveDelay));
     }
 
@@ -61,14 +59,14 @@ public class GameTests : IDisposable
         Shapes(99, 99, 99);
         scene.ui.StartGameOne();
         Engine.Step(30);
-        Assert.Equal(new[] { 8, 8, 8 }, Line);
+        Assert.Equal(new[] { 8, 8, 8 }, scene.Line);
 
         scene.Check();
         scene.Check();
         scene.Check();
         Assert.Equal("3", scene.ui.scoreTXT.text);
         Engine.Step(4.1f);
-        Assert.Single(Line);
+        Assert.Single(scene.Line);
     }
 
     [Theory]
@@ -81,7 +79,7 @@ public class GameTests : IDisposable
         Shapes(complete, easy, normal);
         scene.ui.StartGameOne();
         Engine.Step(4);
-        Assert.Contains(Line.Single(), forms);
+        Assert.Contains(scene.Line.Single(), forms);
     }
 
     [Fact]
@@ -93,13 +91,13 @@ public class GameTests : IDisposable
         var robot = scene.spawner.activeRobots[0].transform;
 
         scene.Fit(scene.left);
-        Assert.Equal(new[] { 9 }, Line);
+        Assert.Equal(new[] { 9 }, scene.Line);
         Assert.False(robot.GetChild(0).gameObject.activeSelf);
         Assert.True(robot.GetChild(9).gameObject.activeSelf);
         scene.Fit(scene.right);
-        Assert.Equal(new[] { 14 }, Line);
+        Assert.Equal(new[] { 14 }, scene.Line);
         scene.Fit(scene.head);
-        Assert.Equal(new[] { 15 }, Line);
+        Assert.Equal(new[] { 15 }, scene.Line);
         Assert.True(robot.GetChild(15).gameObject.activeSelf);
         Assert.Equal(3, scene.game.lives);
         scene.Check();
@@ -122,7 +120,7 @@ public class GameTests : IDisposable
         scene.Fit(scene.right);
         scene.Fit(scene.left);
         scene.head.gameObject.SendMessage("OnTriggerEnter2D", scene.left.GetComponent<Collider2D>());
-        Assert.Equal(new[] { 14 }, Line);
+        Assert.Equal(new[] { 14 }, scene.Line);
         Assert.Equal(2, scene.game.lives);
         Assert.Equal("", scene.ui.failedRobotX[1].text);
     }
@@ -145,7 +143,7 @@ public class GameTests : IDisposable
         Engine.Step(0.1f);
         Assert.True(scene.ui.lightsArray[1].gameObject.activeSelf);
         Assert.False(scene.ui.lightsArray[0].gameObject.activeSelf);
-        Assert.Equal(2, Line.Length);
+        Assert.Equal(2, scene.Line.Length);
 
         scene.Check();
         Assert.False(scene.game.gameEnded);
@@ -188,11 +186,11 @@ public class GameTests : IDisposable
         Assert.Equal(3, scene.game.lives);
         Assert.Equal("0", scene.ui.scoreTXT.text);
         Assert.All(scene.ui.failedRobotX, mark => Assert.Equal("", mark.text));
-        Assert.Empty(Line);
+        Assert.Empty(scene.Line);
         Assert.False(scene.ui.gameOverTxt.gameObject.activeSelf);
         Assert.Equal(-1, LitLight);
         Engine.Step(4);
-        Assert.Single(Line);
+        Assert.Single(scene.Line);
         scene.game.lives = 0;
         Engine.Step(0.1f);
         Assert.True(scene.game.gameEnded);
@@ -210,7 +208,7 @@ public class GameTests : IDisposable
             lit = lit.Append(LitLight).ToArray();
         }
         Assert.Equal(new[] { 0, 1, 2, 3, 3, 1, 2, 0 }, lit);
-        Assert.Equal(2, Line.Length);
+        Assert.Equal(2, scene.Line.Length);
         Assert.All(scene.spawner.activeRobots, robot => Assert.Equal(5.0f, robot.moveDelay));
     }
 
@@ -230,11 +228,11 @@ public class GameTests : IDisposable
         Assert.Equal(0, scene.pianola.currentMapIndex);
         Assert.Equal(6.5f, scene.spawner.delayForGameTwoLights);
         Engine.Step(2);
-        Assert.Single(Line);
+        Assert.Single(scene.Line);
         Engine.Step(4.9f);
-        Assert.Single(Line);
+        Assert.Single(scene.Line);
         Engine.Step(0.1f);
-        Assert.Equal(2, Line.Length);
+        Assert.Equal(2, scene.Line.Length);
     }
 
     [Fact]
@@ -244,12 +242,12 @@ public class GameTests : IDisposable
         scene.ui.PauseGame();
         Assert.True(scene.game.isPaused);
         Engine.Step(30);
-        Assert.Empty(Line);
+        Assert.Empty(scene.Line);
         Assert.Equal(0, LitLight);
 
         scene.ui.PauseGame();
         Engine.Step(2);
-        Assert.Single(Line);
+        Assert.Single(scene.Line);
         Engine.Step(4.5f);
         Assert.Equal(1, LitLight);
     }
