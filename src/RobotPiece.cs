@@ -31,10 +31,7 @@ public class RobotPiece : MonoBehaviour
         if (collision.tag =="RobotPosition")
         {         
             var posController = collision.gameObject.GetComponent<PosController>();
-            // The same PosController is fetched again from itself, so posController and
-            // robotPosController name one component.
-            var robotPosController = posController.GetComponent<PosController>();
-            int currentActiveRobot = robotPosController.currentActiveRobot;
+            int currentActiveRobot = posController.currentActiveRobot;
             
 
             // The object name is matched exactly. If the object is renamed, or gets a "(Clone)"
