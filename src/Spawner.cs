@@ -378,8 +378,8 @@ public class Spawner : MonoBehaviour
 
         if (rnd > valueForEasyPieces && rnd <= valueForNormalPieces)
         {          
-           int index1 = Random.Range(0, robotPrefabsNormal.Length);
-            return robotPrefabsNormal[index1];
+           int index = Random.Range(0, robotPrefabsNormal.Length);
+            return robotPrefabsNormal[index];
         }
 
         else 
